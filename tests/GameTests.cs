@@ -166,10 +166,10 @@ public class GameTests
         Assert.Equal(125, platform.dupes.Count);
         Assert.All(platform.dupes.Where(d => d != platform.gameObject), d => Assert.Equal("Platform", d.name));
         Assert.Single(Object.FindObjectsOfType<LoopedObject>(), l => l.gameObject.name == "Platform");
-        player.transform.position = new Vector3(0.0f, 1.0f, 100.0f);
+        player.transform.position = new Vector3(100.0f, 100.0f, 100.0f);
         man.size = 125.0f;
         Run(1);
-        Assert.Equal(-25.0f, player.transform.position.z);
+        Assert.Equal("(-25.00, -25.00, -25.00)", player.transform.position.ToString());
         Assert.Equal(-0.25f, platform.transform.position.y);
     }
 }

@@ -57,16 +57,16 @@ public class GameManager : MonoBehaviour
         }
 
         SetSize(size);
-
-        if (Input.GetKeyDown(KeyCode.H))
-        {
-            flavourText.SetActive(!flavourText.activeSelf);
-        }
     }
 
     // Update is called once per frame
     void Update()
     {
         RenderSettings.fogEndDistance = Mathf.Min(spaceSize.x * 1.5f + 1.0f, spaceSize.y * 1.5f + 1.0f, spaceSize.z * 1.5f + 1.0f);
+
+        if (Input.GetKeyDown(KeyCode.H))
+        {
+            flavourText.SetActive(!flavourText.activeSelf);
+        }
     }
 }

@@ -90,10 +90,10 @@ public class LoopedObject : MonoBehaviour
             Vector3 pos = body.transform.position;
         
             if (pos.x < - GameManager.man.spaceSize.x * 0.5f) pos.x += GameManager.man.spaceSize.x;
-            if (pos.x >   GameManager.man.spaceSize.x) pos.x -= GameManager.man.spaceSize.x;
+            if (pos.x >   GameManager.man.spaceSize.x * 0.5f) pos.x -= GameManager.man.spaceSize.x;
 
             if (pos.y < - GameManager.man.spaceSize.y * 0.5f) pos.y += GameManager.man.spaceSize.y;
-            if (pos.y > GameManager.man.spaceSize.y) pos.y -=   GameManager.man.spaceSize.y;
+            if (pos.y > GameManager.man.spaceSize.y * 0.5f) pos.y -=   GameManager.man.spaceSize.y;
 
             if (pos.z < - GameManager.man.spaceSize.z * 0.5f) pos.z +=   GameManager.man.spaceSize.z;
             if (pos.z >   GameManager.man.spaceSize.z * 0.5f) pos.z -=   GameManager.man.spaceSize.z;

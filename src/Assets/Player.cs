@@ -38,6 +38,24 @@ public class Player : MonoBehaviour
         shootNoise.Play();
     }
 
+    void Update()
+    {
+        // Mouse
+
+        float turnSpeed = 5.0f;
+        float horizontal = Input.GetAxis("Mouse X") * turnSpeed;
+
+        float mouseSensY = 5.0f;
+        float pitch = Input.GetAxis("Mouse Y") * mouseSensY;
+
+        body.transform.rotation = Quaternion.Euler(0.0f, horizontal, 0.0f) * body.transform.rotation;
+
+        this.pitch -= pitch;
+        this.pitch = Mathf.Clamp(this.pitch, -90.0f, 90.0f);
+
+        cam.transform.localRotation = Quaternion.Euler(this.pitch, 0.0f, 0.0f);
+    }
+
     void FixedUpdate()
     {
         bool onGround = false;
@@ -85,20 +103,6 @@ public class Player : MonoBehaviour
 
         float boostTime = 1.0f;
 
-        // Mouse
-
-        float turnSpeed = 5.0f;
-        float horizontal = Input.GetAxis("Mouse X") * turnSpeed;
-
-        float mouseSensY = 5.0f;
-        float pitch = Input.GetAxis("Mouse Y") * mouseSensY;
-
-        body.transform.rotation = Quaternion.Euler(0.0f, horizontal, 0.0f) * body.transform.rotation;
-
-        this.pitch -= pitch;
-        this.pitch = Mathf.Clamp(this.pitch, -90.0f, 90.0f);
-
-        cam.transform.localRotation = Quaternion.Euler(this.pitch, 0.0f, 0.0f);
         // Movement
 
         float jumpForce = 10.0f;
