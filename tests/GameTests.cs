@@ -1,4 +1,4 @@
-// A test for each job, through the scene that the program builds.
+// A test for each feature, through the scene that the program builds.
 using System.Linq;
 using UnityEngine;
 using Xunit;
